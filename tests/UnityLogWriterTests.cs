@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CYDAVIK.LogServices.Interfaces.V1.Enum;
 using CYDAVIK.LogServices.Unity.V1.Core;
@@ -161,6 +162,17 @@ namespace Tests
             });
 
             Assert.Equal(new[] { "Warning: [Net] 1 of 2", "Warning: [Net] 3 of 4", "Error: 5 of 6" }, lines);
+        }
+
+        [Fact]
+        public void LogFormat_WithoutTagFormat_UsesProvider()
+        {
+            var writer = new UnityLogWriter(null);
+            var german = CultureInfo.GetCultureInfo("de-DE");
+
+            var lines = ConsoleLines(() => writer.LogFormat(LogSeverity.Warning, "Game", german, "{0}", 1.5));
+
+            Assert.Equal(new[] { "Warning: 1,5" }, lines);
         }
     }
 }

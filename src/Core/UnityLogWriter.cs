@@ -178,20 +178,19 @@ namespace CYDAVIK.LogServices.Unity.V1.Core
                 return;
             }
 
+            var text = string.Format(provider, format, args);
             switch (logSeverity)
             {
                 case LogSeverity.Info:
-                    // Without custom formatting the provider is not passed on, so Unity formats
-                    // the arguments with its own culture rather than the one given.
-                    Debug.LogFormat(format, args);
+                    Debug.Log(text);
                     break;
                     
                 case LogSeverity.Warning:
-                    Debug.LogWarningFormat(format, args);
+                    Debug.LogWarning(text);
                     break;
                 
                 case LogSeverity.Error:
-                    Debug.LogErrorFormat(format, args);
+                    Debug.LogError(text);
                     break;
             }
         }
